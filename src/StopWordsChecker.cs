@@ -26,9 +26,10 @@ namespace SocialMonitor
         //
         public void Init(AppSettings settings)
         {
-            // The map is emptied first so that calling Init again does not add the same phrases
-            // twice.
+            // The map and the custom words are emptied first so that calling Init again does not
+            // add the same phrases twice or keep stop words that were removed.
             badWordsMap.Clear();
+            customWords.Clear();
 
             if (settings.CheckInappropriateContent == true)
             {

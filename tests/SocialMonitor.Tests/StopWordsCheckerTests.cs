@@ -38,6 +38,10 @@ namespace SocialMonitor.Tests
 
             Assert.True(checker.CheckText("Meet at the TopSECRETplace", out badWords));
             Assert.Equal("secret", badWords);
+
+            // Init again after the user removes the stop word: it no longer flags the text
+            checker.Init(new AppSettings() { CheckInappropriateContent = true, StopWords = new List<string>() });
+            Assert.False(checker.CheckText("Meet at the TopSECRETplace", out badWords));
         }
 
         [Fact]
