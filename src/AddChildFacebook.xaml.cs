@@ -15,7 +15,7 @@ namespace SocialMonitor
     /// </summary>
     public partial class AddChildFacebook : Page
     {
-        const string authorizeURFacebook = "https://graph.facebook.com/oauth/authorize";
+        const string authorizeURLFacebook = "https://graph.facebook.com/oauth/authorize";
         const string accessTokenURLFacebook = "https://graph.facebook.com/oauth/access_token";
 
         const string appId = "YOUR_FACEBOOK_APP_ID";
@@ -46,7 +46,7 @@ namespace SocialMonitor
                     break;
             }
 
-            StringBuilder sb = new StringBuilder(authorizeURFacebook);
+            StringBuilder sb = new StringBuilder(authorizeURLFacebook);
             sb.AppendFormat("?client_id={0}&", appId);
             sb.AppendFormat("scope={0}&", authScope);
             // response_type=token returns the access token in the redirect URL itself, which
