@@ -80,7 +80,7 @@ namespace SocialMonitor
             {
                 HashSet<string> foundWords = new HashSet<string>(); // Unique words only, to prevent garbaging
                 string[] words = SplitWords(strText);
-                int maxScore = 0;
+                int score = 0;
                 string badText = "";
                 foreach (string word in words)
                 {
@@ -93,13 +93,13 @@ namespace SocialMonitor
                         if (badWordsMap.ContainsKey(w) && !foundWords.Contains(w))
                         {
                             badText += w + ' ';
-                            maxScore += Convert.ToInt32(badWordsMap[w]);
+                            score += Convert.ToInt32(badWordsMap[w]);
                             foundWords.Add(w);
                         }
                         // Checking stops as soon as the total reaches 3, e.g. ranks 1 and 2 flag
                         // the text on the second word. The words found so far are returned,
                         // separated by spaces.
-                        if (maxScore >= 3)
+                        if (score >= 3)
                         {
                             strBadWords = badText;
                             return true;
